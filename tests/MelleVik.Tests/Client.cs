@@ -38,8 +38,13 @@ namespace MelleVik.Tests
         /// <summary>Asserts that the call just made reported no error, and hands on its result.</summary>
         protected T Ok<T>(T result)
         {
-            Assert.Equal("", error);
+            Ok();
             return result;
+        }
+
+        protected void Ok()
+        {
+            Assert.Equal("", error);
         }
 
         public void Dispose()

@@ -29,7 +29,7 @@ namespace MelleVik.Tests
             Assert.Equal("Lease", found.Title);
 
             Sig.SendCaseFile(found, out error);
-            Ok(0);
+            Ok();
             Assert.NotNull(Ok(Sig.LatestSignerEventLog(signer, out error)).Id);
         }
 
@@ -41,7 +41,7 @@ namespace MelleVik.Tests
 
             var copy = Path.GetTempFileName();
             Sig.SaveDocumentPdf(document, copy, out error);
-            Ok(0);
+            Ok();
             Assert.Equal(File.ReadAllBytes(Pdf), File.ReadAllBytes(copy));
         }
 
@@ -57,7 +57,7 @@ namespace MelleVik.Tests
         {
             var (_, document, signer, line) = NewCase();
             Sig.SetSigner(signer, line, 2, out error);
-            Ok(0);
+            Ok();
             var found = Ok(Sig.GetSignatureLine(document, line.Id.Value, out error));
             Assert.Equal(("Tenant", 2, signer.Id), (found.Role, found.SignOrder, found.SignerId));
         }
@@ -74,7 +74,7 @@ namespace MelleVik.Tests
                     request.FailUrl));
 
             Sig.SendRequest(request, out error);
-            Ok(0);
+            Ok();
             Assert.Equal(Endpoint + "/signing/" + request.Id, Ok(Sig.GetRequestLink(request, out error)));
         }
 
@@ -106,7 +106,7 @@ namespace MelleVik.Tests
                 "Identity check", out error));
             var newStatus = Ok(Sig.GetValidationStatus(validation, out error));
             Sig.SendValidation(validation, out error);
-            Ok(0);
+            Ok();
             Assert.NotEqual(newStatus, Ok(Sig.GetValidationStatus(validation, out error)));
             Assert.Equal("Identity check", Ok(Sig.GetValidation(validation.Id.Value, out error)).Title);
             Assert.Equal(Endpoint + "/validation/" + validation.Id, Ok(Sig.GetValidationLink(validation, out error)));
@@ -117,9 +117,9 @@ namespace MelleVik.Tests
 
             string pdf = Path.GetTempFileName(), pdfFile = Path.GetTempFileName();
             Sig.SaveValidationPdf(validation, pdf, out error);
-            Ok(0);
+            Ok();
             Sig.SaveValidationPdfFile(validation, pdfFile, out error);
-            Ok(0);
+            Ok();
             var text = File.ReadAllText(pdf);
             Assert.StartsWith("%PDF-", text);
             Assert.Contains("(Identity check) Tj", text);
