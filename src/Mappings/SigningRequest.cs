@@ -30,12 +30,12 @@ namespace MelleVik.Mappings
         /// <returns></returns>
         public SigningRequest MapPeneoSigningRequest(Penneo.SigningRequest PenRequest)
         {
-            // EmailText is not copied, so it stays null on the result. An unset reminder interval,
-            // status or id becomes 0.
+            // An unset reminder interval, status or id becomes 0.
             return new SigningRequest
             {
                 Email = PenRequest.Email,
                 EmailSubject = PenRequest.EmailSubject,
+                EmailText = PenRequest.EmailText,
                 FailUrl = PenRequest.FailUrl,
                 RejectReason = PenRequest.RejectReason,
                 ReminderInterval = PenRequest.ReminderInterval ?? 0,

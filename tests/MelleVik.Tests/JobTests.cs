@@ -170,9 +170,9 @@ namespace MelleVik.Tests
             var flatLine = new Mappings.SignatureLine().MapPeneoSignatureLine(line);
             Assert.Equal(("Tenant", 1, line.Id.Value), (flatLine.Role, flatLine.SignOrder, flatLine.ID));
             var flatRequest = new Mappings.SigningRequest().MapPeneoSigningRequest(Sig.GetSigningRequest(signer, out error));
-            Assert.Equal(("ada@example.com", "Sign", 3, "ok", "fail"),
-                (flatRequest.Email, flatRequest.EmailSubject, flatRequest.ReminderInterval, flatRequest.SuccessUrl,
-                    flatRequest.FailUrl));
+            Assert.Equal(("ada@example.com", "Sign", "Text", 3, "ok", "fail"),
+                (flatRequest.Email, flatRequest.EmailSubject, flatRequest.EmailText, flatRequest.ReminderInterval,
+                    flatRequest.SuccessUrl, flatRequest.FailUrl));
             var flatEntry = new Mappings.LogEntry().MapPeneoLogEntry(Sig.GetSignerEventLog(signer, 1, out error));
             Assert.Equal((5, 14, 5, 9), (flatEntry.EventType, flatEntry.EventHours, flatEntry.EventMinutes,
                 flatEntry.EventSeconds));
