@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Penneo;
-using MelleVik;
 
 namespace MelleVik.Mappings
 {
@@ -42,7 +41,7 @@ namespace MelleVik.Mappings
         {
             // A null Status or Id from the service becomes 0, because COM callers cannot receive a
             // nullable int.
-            Validation v = new Validation
+            return new Validation
             {
                 Email = PenValidation.Email,
                 EmailSubject = PenValidation.EmailSubject,
@@ -52,8 +51,6 @@ namespace MelleVik.Mappings
                 Title = PenValidation.Title,
                 ID = PenValidation.Id ?? 0
             };
-
-            return v;
         }
 
         #region IDisposable Support
