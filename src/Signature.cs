@@ -348,9 +348,7 @@ namespace MelleVik
             int stat = 0;
             Safe.Execute(out error, () =>
             {
-                var status = myValidation.GetStatus();
-                stat = (int)status;
-
+                stat = (int)myValidation.GetStatus();
             });
             return stat;
         }
