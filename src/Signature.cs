@@ -474,8 +474,8 @@ namespace MelleVik
                 () =>
                 {
                     // GetSigners must run first. ID is 1-based.
-                    var dlist = mySigners.ToArray();
-                    mySigner = dlist[ID - 1];
+                    var slist = mySigners.ToArray();
+                    mySigner = slist[ID - 1];
                 });
 
             return mySigner;
